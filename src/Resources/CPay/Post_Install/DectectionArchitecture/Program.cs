@@ -32,8 +32,8 @@ namespace DectectionArchitecturePC
             if (PASRAU_Found == "NON")
             {
                 // Recuperation du chemin du dossier ou se trouvent les fichiers d'installation de PASRAU pour IFC.
-                string[] Path_Liaison_Ini = File.ReadAllLines(@"C:\ACLIENT\CPAY\Liaison.ini");
-                foreach (string ITEM in Path_Liaison_Ini)
+                string[] Lines_Liaison_Ini = File.ReadAllLines(@"C:\ACLIENT\CPAY\Liaison.ini");
+                foreach (string ITEM in Lines_Liaison_Ini)
                 {
                     string[] Line_Parse;
                     Line_Parse = ITEM.Split('=');
